@@ -2,6 +2,29 @@ using System;
 using UnityEngine;
 
 /// <summary>
+/// A preference stored under key, with defaultValue when none is stored. Each subclass reads and
+/// writes Value through the PlayerPrefs calls of its type.
+/// </summary>
+[Serializable]
+public abstract class PlayerPref<T> {
+
+	public string key;
+	public T defaultValue;
+
+	public abstract T Value { get; set; }
+
+	protected T Get(Func<string, T, T> getter) {
+
+		return getter(key, defaultValue);
+	}
+
+	protected void Set(T value, Action<string, T> setter) {
+
+		setter(key, value);
+	}
+}
+
+/// <summary>
 /// Stores a float preference under key, read and written through PlayerPrefs.GetFloat and SetFloat.
 /// </summary>
 [Serializable]

@@ -10,7 +10,7 @@ public class StriderInput : MonoBehaviour {
 		
 		if (!strider) {
 			
-			Debug.LogError("StriderMecanim: Strider not found. Disabling", gameObject);
+			Debug.LogError("StriderInput: Strider not found. Disabling", gameObject);
 			enabled = false;
 		}
 	}

@@ -109,24 +109,33 @@ public static class UniversalSerializer
     
     
     /// <summary>
-    /// All four file helpers always throw, so every *File method above fails at run time.
+    /// The four file helpers go through System.IO.File; the web player has no file system, so there
+    /// they throw.
     /// </summary>
     public static byte[] ReadAllBytes(string path)
     {
-        throw new InvalidOperationException("Who dares to ReadAllBytes in a webplayer!? Unacceptable!");
+        if (Application.isWebPlayer)
+            throw new InvalidOperationException("Who dares to ReadAllBytes in a webplayer!? Unacceptable!");
+        return File.ReadAllBytes(path);
     }
     public static void WriteAllBytes(string path, byte[] data)
     {
-        throw new InvalidOperationException("Who dares to WriteAllBytes in a webplayer!? Unacceptable!");
+        if (Application.isWebPlayer)
+            throw new InvalidOperationException("Who dares to WriteAllBytes in a webplayer!? Unacceptable!");
+        File.WriteAllBytes(path, data);
     }
     
     public static string ReadAllText(string path)
     {
-        throw new InvalidOperationException("Who dares to ReadAllText in a webplayer!? Unacceptable!");
+        if (Application.isWebPlayer)
+            throw new InvalidOperationException("Who dares to ReadAllText in a webplayer!? Unacceptable!");
+        return File.ReadAllText(path);
     }
     public static void WriteAllText(string path, string data)
     {
-        throw new InvalidOperationException("Who dares to WriteAllText in a webplayer!? Unacceptable!");
+        if (Application.isWebPlayer)
+            throw new InvalidOperationException("Who dares to WriteAllText in a webplayer!? Unacceptable!");
+        File.WriteAllText(path, data);
     }
 
     /// <summary>

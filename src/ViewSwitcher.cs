@@ -34,10 +34,10 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
                 {
                     foreach (var mb in view.gameObject.GetComponents<MonoBehaviour>())
                     {
-                        // Reading a static Instance property on the view's scripts before
-                        // deactivating, presumably so that singletons are created while the object
-                        // is still active.
-                        PropertyInfo getInstanceProperty = mb.GetType().GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic);
+                        // Reading the static Instance property on the view's scripts, inherited
+                        // from Singleton, before deactivating, so that singletons find this object
+                        // while it is still active.
+                        PropertyInfo getInstanceProperty = mb.GetType().GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
 
                         if (getInstanceProperty != null)
                         {
@@ -94,7 +94,7 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
         var type = typeof(T);
         // T must expose a static Instance property; otherwise this is null and the next line
         // throws.
-        var getInstanceProperty = type.GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic);
+        var getInstanceProperty = type.GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
         ShowView(getInstanceProperty.GetGetMethod().Invoke(null, null) as MonoBehaviour);
     }
 
