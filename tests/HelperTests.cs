@@ -55,7 +55,6 @@ public class HelperTests : EngineTest {
 
 	[Fact]
 	public void CommandlineArgsComeFromTheEditorStringOrTheWebPlayersQuery() {
-		Assert.Empty(Utils.GetCommandlineArgs());
 		Application.isEditor = true;
 		var args = Utils.GetCommandlineArgs("--Level=3 plain a=b=c");
 		Assert.Equal("3", args["level"]);

@@ -236,7 +236,7 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 
-		public float distance { get; set; }
+		public float distance { get; }
 	}
 
 	public enum KeyCode {
