@@ -9,8 +9,9 @@ public class TimerManager : Singleton<TimerManager> {
 	
 	void Update () {
 		
-		// Only running timers advance, and stopped ones stay registered.
-		foreach (var t in timers.Where(t => t != null && t.Running)) {
+		// Only running timers advance, and stopped ones stay registered. The loop runs over a copy,
+		// so a callback may register or unregister timers.
+		foreach (var t in timers.Where(t => t != null && t.Running).ToList()) {
 			
 			t.Update(Time.deltaTime);
 		}

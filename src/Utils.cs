@@ -11,10 +11,9 @@ public class Utils : ScriptableObject
 {
     public static void GotoUrl(string url, string newWindow= "_blank")
     {
-        // The url and target are concatenated into script source, so a quote inside either breaks
-        // the eval.
+        // The url and target go to the page as arguments, not as script source.
         if (Application.isWebPlayer)
-            Application.ExternalEval("window.open('" + url + "', '"+newWindow+"')");
+            Application.ExternalCall("window.open", url, newWindow);
         else
             Application.OpenURL(url);
     }

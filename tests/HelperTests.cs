@@ -48,9 +48,11 @@ public class HelperTests : EngineTest {
 		Utils.GotoGlobalUrl("ftp://example.org");
 		Application.isWebPlayer = true;
 		Utils.GotoGlobalUrl("example.org", "_self");
+		Utils.GotoUrl("http://a.org/?q=');alert(1)//");
 		Assert.Contains("Application.OpenURL: http://example.org\n", Log);
 		Assert.Contains("Application.OpenURL: ftp://example.org\n", Log);
-		Assert.Contains("Application.ExternalEval: window.open('http://example.org', '_self')", Log);
+		Assert.Contains("Application.ExternalCall: window.open(\"http://example.org\", \"_self\")", Log);
+		Assert.Contains("Application.ExternalCall: window.open(\"http://a.org/?q=\\u0027);alert(1)//\", \"_blank\")", Log);
 	}
 
 	[Fact]

@@ -11,13 +11,18 @@ public class TimerTests : EngineTest {
 		var timer = new Timer(100, 3);
 		timer.TickTimeEvent += t => ticks.Add(t);
 		timer.CompleteEvent += () => completed++;
+		// A callback that registers a timer must not stop the others' update that frame.
+		timer.CompleteEvent += () => new Timer(100).Start();
+		var other = new Timer(100);
 
 		timer.Start();
+		other.Start();
 		Frames(4);
 		Assert.Equal(new List<float> { 0 }, ticks);
 		Frames(11);
 		Assert.Equal(new List<float> { 0, 100, 200, 300, 300 }, ticks);
 		Assert.Equal(1, completed);
+		Assert.Equal(3, other.CurrentCount);
 		Assert.False(timer.Running);
 		Frames(10);
 		Assert.Equal(3, timer.CurrentCount);

@@ -68,6 +68,13 @@ namespace UnityEngine {
 		public static void ExternalEval(string script) {
 			Debug.Log("Application.ExternalEval: " + script);
 		}
+
+		/// <summary>
+		/// Says the page call it would make, each argument written as a JavaScript literal.
+		/// </summary>
+		public static void ExternalCall(string functionName, params object[] args) {
+			Debug.Log("Application.ExternalCall: " + functionName + "(" + string.Join(", ", Array.ConvertAll(args, a => System.Text.Json.JsonSerializer.Serialize(a))) + ")");
+		}
 	}
 
 	public static class Debug {
