@@ -65,10 +65,6 @@ namespace UnityEngine {
 			Debug.Log("Application.OpenURL: " + url);
 		}
 
-		public static void ExternalEval(string script) {
-			Debug.Log("Application.ExternalEval: " + script);
-		}
-
 		/// <summary>
 		/// Says the page call it would make, each argument written as a JavaScript literal.
 		/// </summary>
