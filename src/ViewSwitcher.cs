@@ -37,7 +37,7 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
                         // Reading the static Instance property on the view's scripts, inherited
                         // from Singleton, before deactivating, so that singletons find this object
                         // while it is still active.
-                        PropertyInfo getInstanceProperty = mb.GetType().GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+                        PropertyInfo getInstanceProperty = mb.GetType().GetProperty("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
 
                         if (getInstanceProperty != null)
                         {
@@ -62,13 +62,13 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
     public static void ShowView(View view)
     {
         // Nulls are pushed as well, so hiding every view is recorded in the history.
-        Singleton<ViewSwitcher>.Instance.viewHistory.Push(view);
+        Instance.viewHistory.Push(view);
         
         // A null view hides every registered view; an independent view leaves the others as they
         // are.
         if (!view || !view.independent)
         {
-            foreach (View otherView in Singleton<ViewSwitcher>.Instance.views)
+            foreach (View otherView in Instance.views)
             {
                 // Views containing the target are skipped, so parent views stay visible.
                 if (otherView.IsSubview(view))
@@ -94,7 +94,7 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
         var type = typeof(T);
         // T must expose a static Instance property; otherwise this is null and the next line
         // throws.
-        var getInstanceProperty = type.GetProperty("Instance", BindingFlags.Static | System.Reflection.BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+        var getInstanceProperty = type.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
         ShowView(getInstanceProperty.GetGetMethod().Invoke(null, null) as MonoBehaviour);
     }
 
@@ -105,13 +105,13 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
 
     internal static void PreviousView()
     {
-        if (Singleton<ViewSwitcher>.Instance.viewHistory.Count < 2) return;
+        if (Instance.viewHistory.Count < 2) return;
         
         // The current view is discarded first. The previous view is popped as well, because
         // ShowView pushes it back on.
-        Singleton<ViewSwitcher>.Instance.viewHistory.Pop();
+        Instance.viewHistory.Pop();
         
-        ShowView(Singleton<ViewSwitcher>.Instance.viewHistory.Pop());
+        ShowView(Instance.viewHistory.Pop());
     }
 
     public View GetLastView()
@@ -125,7 +125,7 @@ public class ViewSwitcher : Singleton<ViewSwitcher>
         foreach (View view in viewHistory)
         {
             if (view)
-            GUILayout.Label((view as View).name);
+            GUILayout.Label(view.name);
         }
     }
 }
