@@ -31,8 +31,7 @@ public class RangeTransform {
 	/// </summary>
 	public static float To(float value, float fromMin, float fromMax, float toMin, float toMax) {
 		
-		var lerped = Mathf.Lerp(toMin, toMax, (value - fromMin) / (fromMax - fromMin));
-		return lerped;
+		return Mathf.Lerp(toMin, toMax, (value - fromMin) / (fromMax - fromMin));
 	}
 	
 }

@@ -55,14 +55,12 @@ public class ShortcutManager : Singleton<ShortcutManager> {
 	
 	public static void RegisterShortcut(string code, Action function, string info = "") {
 		
-		var temp = new Shortcut() {
+		Instance.shortcuts.Add(new Shortcut() {
 			
 			code = code,
 			function = function,
 			info = info
-		};
-		
-		Instance.shortcuts.Add(temp);
+		});
 	}
 	
 	public void Update() {

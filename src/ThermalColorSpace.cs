@@ -22,8 +22,7 @@ public static class ThermalColorSpace {
 		// The index runs backwards: heat 1 picks the first entry and heat 0 the last, with
 		// rounding to the nearest entry.
 		int ind = length - Mathf.RoundToInt(heatPercent * length);
-		var c = colors[ind];
-		return c;
+		return colors[ind];
 	}
 	
 	/// <summary>

@@ -52,8 +52,7 @@ public static class UniversalSerializer
         using (MemoryStream ms = new MemoryStream(data))
         {
             // The "as" cast yields null instead of throwing when the stored object is not a T.
-            T someClass = bf.Deserialize(ms) as T;
-            return someClass;
+            return bf.Deserialize(ms) as T;
         }
     }
     public static T LoadBinFile<T>(string path) where T : class
@@ -66,8 +65,7 @@ public static class UniversalSerializer
         XmlSerializer xml = new XmlSerializer(typeof(T));
         using (StringReader reader = new StringReader(content))
         {
-            T someClass = xml.Deserialize(reader) as T;
-            return someClass;
+            return xml.Deserialize(reader) as T;
         }
     }
     
@@ -178,7 +176,6 @@ public static class UniversalSerializer
     
     public static Texture2D Base64JpegToTexture(string data)
     {
-        var decoded = Convert.FromBase64String(data);
-        return JpegToTexture(decoded);
+        return JpegToTexture(Convert.FromBase64String(data));
     }
 }
