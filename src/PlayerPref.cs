@@ -97,7 +97,7 @@ public class PlayerPrefBool : PlayerPref<bool> {
 
 		get {
 
-			return Get((x, y) => PlayerPrefs.GetInt(x, y ? 1 : 0) == 0 ? false : true);
+			return Get((x, y) => PlayerPrefs.GetInt(x, y ? 1 : 0) != 0);
 
 		}
 		

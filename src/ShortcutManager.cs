@@ -85,9 +85,7 @@ public class ShortcutManager : Singleton<ShortcutManager> {
 	
 	public void Help() {
 		
-		string s = String.Join("\n",
-						       new List<string>(shortcuts.Select(x => x.code + "\t\t" + x.info)).ToArray()
-		);
+		string s = String.Join("\n", shortcuts.Select(x => x.code + "\t\t" + x.info).ToArray());
 		
 		Debug.Log(s);
 	}

@@ -43,7 +43,7 @@ public class TPPCamera : MonoBehaviour {
 		
 		// The ray goes backwards from the pivot above the target. A hit pulls the camera 0.1 in
 		// front of the surface.
-		if (Physics.Raycast(target.position + Vector3.up * height, transform.forward * -1, out rcp, distance, (int) collidingLayers)) {
+		if (Physics.Raycast(target.position + Vector3.up * height, transform.forward * -1, out rcp, distance, collidingLayers)) {
 			
 			dist = rcp.distance - 0.1f;
 		}
